@@ -37,10 +37,10 @@ public class MoveToTarget : MonoBehaviour {
 		float rotateY = Mathf.Abs (this.transform.rotation.eulerAngles.y -_nowTarget.transform.rotation.eulerAngles.y);
 		float rotateZ = Mathf.Abs (this.transform.rotation.eulerAngles.z -_nowTarget.transform.rotation.eulerAngles.z);
 
-		// eulerAngles lie in 0 to 360, so a tilt of -2 reads as 358 and does not take this early
-		// return.
-		if (Mathf.Abs (_nowTarget.transform.rotation.eulerAngles.x) < 8) {
-			if (Mathf.Abs (_nowTarget.transform.rotation.eulerAngles.z) < 13) {
+		// eulerAngles lie in 0 to 360, so the signed angle is compared: a tilt of -2 (358) counts
+		// like +2.
+		if (Mathf.Abs (Mathf.DeltaAngle (0, _nowTarget.transform.rotation.eulerAngles.x)) < 8) {
+			if (Mathf.Abs (Mathf.DeltaAngle (0, _nowTarget.transform.rotation.eulerAngles.z)) < 13) {
 				return;
 			}
 		}

@@ -131,9 +131,8 @@ public class Voice : MonoBehaviour {
         {
             return;
         }
-        // The first matching phrase wins; break leaves only the inner loop, but isPlay blocks
-        // nothing below, so a later entry can also match and restart the sound and animation.
-        for (int i = 0; i < maxAnim; i++) {
+        // The first matching phrase wins: break leaves the inner loop and isPlay ends the outer one.
+        for (int i = 0; i < maxAnim && !isPlay; i++) {
             string[] tmpArys = sendVoice[i].Split(';');
             for (int j = 0; j < tmpArys.Length; j++)
             {

@@ -194,4 +194,22 @@ public class JobTests
         Do("back");
         Assert.False(Shown("Past programmes panel"));
     }
+
+    [Fact]
+    public void SentenceWithTwoPhrasesPlaysTheFirstEntryOnly()
+    {
+        Do("found 0", "say 你好，你是谁");
+        Assert.Equal("mp3/hanwudi_01", Clip());
+        Assert.Equal("diantou", Animation());
+    }
+
+    [Theory]
+    [InlineData(-2)]
+    [InlineData(2)]
+    public void NearlyLevelPictureLeavesTheCharacterUnturnedWhicheverWayItTilts(float tilt)
+    {
+        GameObject.Find("ImageTarget").transform.rotation = Quaternion.Euler(new Vector3(tilt, 0, 0));
+        Do("found 0", "wait 1");
+        Assert.Equal("(0.00, 0.00, 0.00)", Character.rotation.eulerAngles.ToString());
+    }
 }

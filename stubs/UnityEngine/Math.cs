@@ -72,6 +72,13 @@ namespace UnityEngine
         {
             return Math.Abs(f);
         }
+
+        /// <summary>The shortest signed angle from current to target, in -180 to 180.</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = ((target - current) % 360 + 360) % 360;
+            return delta > 180 ? delta - 360 : delta;
+        }
     }
 
     public struct Ray
