@@ -67,6 +67,18 @@ public class JobTests
     }
 
     [Fact]
+    public void PictureWithAChildStaysTrackedHidesTheChildAndStartsListeningOnce()
+    {
+        GameObject target = GameObject.Find("ImageTarget");
+        new GameObject("Frame").transform.parent = target.transform;
+        Do("found 0");
+        Assert.Single(Regex.Matches(log.ToString(), "!!startVoice!!"));
+        Do("lost 0");
+        Assert.True(target.activeInHierarchy);
+        Assert.False(Shown("Frame"));
+    }
+
+    [Fact]
     public void LockedCharacterStaysBelowTheCameraUntilUnlockedWithThePictureLost()
     {
         Do("found 0", "wait 1");

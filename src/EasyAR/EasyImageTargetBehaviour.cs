@@ -32,7 +32,8 @@ namespace EasyAR
 				HideObjects (trans.GetChild (i));
 			}
 			if (transform != trans) {
-				gameObject.SetActive (false);
+				trans.gameObject.SetActive (false);
+				return;
 			}
 			if (BoyObj) {
 				MoveToTarget move = (MoveToTarget)BoyObj.GetComponent (typeof(MoveToTarget));
@@ -59,7 +60,8 @@ namespace EasyAR
 				ShowObjects (trans.GetChild (i));
 			}
 			if (transform != trans) {
-				gameObject.SetActive (true);
+				trans.gameObject.SetActive (true);
+				return;
 			}
 			if (BoyObj) {
 				MoveToTarget move = (MoveToTarget)BoyObj.GetComponent (typeof(MoveToTarget));
