@@ -98,11 +98,12 @@ public class Create : MonoBehaviour {
 		byte[] bytes = screenShot.EncodeToJPG();
 		screenShot.Compress (true);
 		screenShot.Apply ();
-		File.WriteAllBytes(filename, bytes);
-		//刷新图库
-
-		Debug.Log(string.Format("截屏了一张图片: {0}", filename));
+		Destroy (screenShot);
 		try {
+			File.WriteAllBytes(filename, bytes);
+			//刷新图库
+
+			Debug.Log(string.Format("截屏了一张图片: {0}", filename));
 			// Asks the Java activity to run MediaScanner so the gallery picks up the file.
 			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");   
 			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
@@ -112,6 +113,7 @@ public class Create : MonoBehaviour {
 			}
 		} catch (Exception e) {
 			Debug.LogError (e);
+			ShowUi ();
 		}
 
 	}

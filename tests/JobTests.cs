@@ -176,6 +176,10 @@ public class JobTests
         Assert.True(Shown("SaveText"));
         Do("wait 2");
         Assert.False(Shown("SaveText"));
+        Directory.Delete(Path.GetDirectoryName(saved), true);
+        Do("shot");
+        Assert.True(Shown("UI"));
+        Assert.False(Shown("SaveText"));
     }
 
     [Fact]

@@ -19,6 +19,15 @@ namespace UnityEngine
             return PlayerLoop.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
         }
 
+        /// <summary>Frees what the object holds; only textures are destroyed by the scripts.</summary>
+        public static void Destroy(Object obj)
+        {
+            if (obj is Texture2D texture)
+            {
+                texture.pixels = null;
+            }
+        }
+
         public static implicit operator bool(Object o)
         {
             return o is not null;
