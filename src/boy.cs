@@ -29,8 +29,8 @@ public class Boy : MonoBehaviour {
 			{
 				if(hit.transform.name == transform.gameObject.name)
 				{
-					// The int overload excludes the upper bound, so index is 0 to 6.
-					int index = UnityEngine.Random.Range(0, 7);
+					// The int overload excludes the upper bound, so index is 0 to 7.
+					int index = UnityEngine.Random.Range(0, 8);
 					transform.gameObject.GetComponent<Animation>().Play(Anim[index]);
 					Debug.Log("Raycast Boy:" + hit.transform.name);
 

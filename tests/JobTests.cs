@@ -113,7 +113,7 @@ public class JobTests
     }
 
     [Fact]
-    public void TapOnTheCharacterPlaysOneOfTheFirstSevenClips()
+    public void TapOnTheCharacterPlaysOneOfItsEightClips()
     {
         Do("found 0", "wait 1");
         Assert.Equal("daiji", Animation());
@@ -121,7 +121,7 @@ public class JobTests
         Assert.DoesNotContain("Raycast Boy", log.ToString());
         Do("tap");
         Assert.Contains("Raycast Boy:Character 0", log.ToString());
-        Assert.Contains(Animation(), new[] { "yidong", "paobu", "daiji", "pingshen", "yaotou", "fennu", "huishou" });
+        Assert.Contains(Animation(), new[] { "yidong", "paobu", "daiji", "pingshen", "yaotou", "fennu", "huishou", "diantou" });
     }
 
     [Fact]
