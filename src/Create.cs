@@ -108,8 +108,7 @@ public class Create : MonoBehaviour {
 			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");   
 			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 			if (jo != null) {
-				object[] paramsr = new object[1]{filename};
-				jo.Call ("MediaScanner", paramsr);
+				jo.Call ("MediaScanner", filename);
 			}
 		} catch (Exception e) {
 			Debug.LogError (e);

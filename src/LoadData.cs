@@ -51,12 +51,11 @@ public class LoadData : MonoBehaviour {
         // Image holds a file name relative to StreamingAssets.
         WWW www = new WWW(mySprite_Path + (string)jsonData[index]["Image"]);
         yield return www;
-        ui_Grid.GetChild(index).GetChild(0).GetComponent<RawImage>().texture = www.texture as Texture;
+        ui_Grid.GetChild(index).GetChild(0).GetComponent<RawImage>().texture = www.texture;
     }
     IEnumerator LoadVideoJson()
     {
-        string path = string.Empty;
-        path = Application.streamingAssetsPath + "/" + "video.txt";
+        string path = Application.streamingAssetsPath + "/" + "video.txt";
         // On Android StreamingAssets lives inside the package, so it is read through WWW rather
         // than file IO.
         WWW www = new WWW(path);
