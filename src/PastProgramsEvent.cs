@@ -62,7 +62,7 @@ public class PastProgramsEvent : MonoBehaviour {
     }
 
     private void OpenUrlU3d(string url)
-    {//3.the code for calling android.firstActivity.openUrl(url) from Unity3d 
+    {//the code for calling android.firstActivity.openUrl(url) from Unity3d 
         try
         {
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -78,7 +78,7 @@ public class Voice : MonoBehaviour {
     }
 
     public void startVoiceU3d()
-    {//3.the code for calling voiceRecognizer from Unity3d 
+    {//the code for calling voiceRecognizer from Unity3d 
         try
         {
             // Only works on an Android player; elsewhere the exception is caught and logged.
@@ -103,7 +103,7 @@ public class Voice : MonoBehaviour {
     }
 
     public void stopVoiceU3d()
-    {//3.the code for calling voiceRecognizer from Unity3d 
+    {//the code for calling voiceRecognizer from Unity3d 
         try
         {
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
